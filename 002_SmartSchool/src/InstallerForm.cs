@@ -3,8 +3,8 @@
  * and a background thread. The Install handler locks the form and starts a thread that runs
  * DoInstallation. DoInstallation picks a writable folder and looks for the payload in an embedded
  * resource, then in a zip beside the installer, then in the installer's own folder. Archives go to
- * ExtractArchiveEntries and loose folders to CopyDirectory. It then creates shortcuts, writes a
- * per-user uninstall entry and throws if the core files are missing. Every UI update from the
+ * ExtractArchiveEntries and loose folders to CopyDirectory. It then throws if the core files are
+ * missing, else creates shortcuts and writes a per-user uninstall entry. Every UI update from the
  * worker goes through Invoke.
  */
 using System;
@@ -300,9 +300,10 @@ namespace SmartSchool
                 }
                 catch (Exception ex)
                 {
-                    // Any exception from DoInstallation lands here, including its final
-                    // missing-files check. Install and Cancel are re-enabled so the user can retry
-                    // or close the dialog.
+                    // Any exception from DoInstallation lands here, including its missing-files
+                    // check. All inputs are re-enabled so the user can retry with other settings
+                    // or close the dialog. A dialog already closed has nothing left to report to.
+                    if (!this.IsHandleCreated) return;
                     this.Invoke(new MethodInvoker(() =>
                     {
                         progressBar.Visible = false;
@@ -310,6 +311,11 @@ namespace SmartSchool
                         lblStatus.ForeColor = Color.Red;
                         btnInstall.Enabled = true;
                         btnCancel.Enabled = true;
+                        btnBrowse.Enabled = true;
+                        txtPath.Enabled = true;
+                        chkDesktop.Enabled = true;
+                        chkStartMenu.Enabled = true;
+                        chkLaunch.Enabled = true;
                         MessageBox.Show("فشل التثبيت: " + ex.Message, "خطأ في التثبيت", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }));
                 }
@@ -322,7 +328,8 @@ namespace SmartSchool
 
         /// <summary>
         /// Writes each zip entry under targetDir after normalising and sanitising its path. A
-        /// failing entry is counted and skipped so the rest still extract.
+        /// failing entry is counted and skipped so the rest still extract; the count then fails
+        /// the install.
         /// </summary>
         private void ExtractArchiveEntries(ZipArchive archive, string targetDir)
         {
@@ -426,11 +433,16 @@ namespace SmartSchool
                     }));
                 }
             }
+
+            if (extractErrors > 0)
+            {
+                throw new Exception("تعذر استخراج " + extractErrors + " من ملفات البرنامج في:\n" + targetDir);
+            }
         }
 
         /// <summary>
         /// Returns the folder actually used. Throws when neither the requested folder nor the
-        /// fallback is writable, or when the core files are missing at the end.
+        /// fallback is writable, or when the core files are missing after extraction.
         /// </summary>
         private string DoInstallation(string requestedDir)
         {
@@ -447,10 +459,13 @@ namespace SmartSchool
             catch (Exception)
             {
                 string fallback = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs\\SmartSchool");
-                // Paths are compared as full, case-insensitive and without a trailing backslash.
-                // If the requested folder already is the fallback, there is nowhere else to go, so
-                // the error is rethrown.
-                if (!string.Equals(Path.GetFullPath(targetDir).TrimEnd('\\'), Path.GetFullPath(fallback).TrimEnd('\\'), StringComparison.OrdinalIgnoreCase))
+                // Paths are compared as full, case-insensitive and without a trailing backslash; a
+                // requested path too malformed to resolve is compared as typed. If the requested
+                // folder already is the fallback, there is nowhere else to go, so the error is
+                // rethrown.
+                string requestedFull = targetDir;
+                try { requestedFull = Path.GetFullPath(targetDir); } catch { }
+                if (!string.Equals(requestedFull.TrimEnd('\\'), Path.GetFullPath(fallback).TrimEnd('\\'), StringComparison.OrdinalIgnoreCase))
                 {
                     targetDir = fallback;
                     Directory.CreateDirectory(targetDir);
@@ -545,6 +560,18 @@ namespace SmartSchool
                 }
             }
 
+            string checkExe = Path.Combine(targetDir, "SmartSchool.exe");
+            string checkServer = Path.Combine(targetDir, "server.js");
+            // Both the executable and server.js must exist before shortcuts and the uninstall
+            // entry point at them. A payload without them shows up here as an exception with the
+            // target folder in its message.
+            if (!(File.Exists(checkExe) && File.Exists(checkServer)))
+            {
+                throw new Exception(
+                    "لم تُستخرج ملفات البرنامج بشكل صحيح في:\n" + targetDir +
+                    "\n\nتأكد أن Setup.exe غير تالف، ثم أعد المحاولة.");
+            }
+
             this.Invoke(new MethodInvoker(() =>
             {
                 progressBar.Value = 95;
@@ -584,24 +611,13 @@ namespace SmartSchool
                         key.SetValue("Publisher", "SmartSchool الجزائر");
                         key.SetValue("InstallLocation", targetDir);
                         key.SetValue("DisplayIcon", exePath);
-                        key.SetValue("UninstallString", uninstallExe);
+                        key.SetValue("UninstallString", "\"" + uninstallExe + "\"");
                         key.SetValue("NoModify", 1, Microsoft.Win32.RegistryValueKind.DWord);
                         key.SetValue("NoRepair", 1, Microsoft.Win32.RegistryValueKind.DWord);
                     }
                 }
             }
             catch { }
-
-            string checkExe = Path.Combine(targetDir, "SmartSchool.exe");
-            string checkServer = Path.Combine(targetDir, "server.js");
-            // Both the executable and server.js must exist. Skipped or failed extractions or
-            // copies show up here as an exception with the target folder in its message.
-            if (!(File.Exists(checkExe) && File.Exists(checkServer)))
-            {
-                throw new Exception(
-                    "لم تُستخرج ملفات البرنامج بشكل صحيح في:\n" + targetDir +
-                    "\n\nتأكد أن Setup.exe غير تالف، ثم أعد المحاولة.");
-            }
 
             return targetDir;
         }

@@ -510,13 +510,13 @@ namespace SmartSchool
                 string currentDir = AppDomain.CurrentDomain.BaseDirectory;
                 // app.zip beside the installer is preferred; the portable zip name is tried only
                 // when it is absent.
-                string embeddedArchive = Path.Combine(currentDir, "app.zip");
-                if (!File.Exists(embeddedArchive))
-                    embeddedArchive = Path.Combine(currentDir, "SmartSchool_Portable.zip");
+                string archivePath = Path.Combine(currentDir, "app.zip");
+                if (!File.Exists(archivePath))
+                    archivePath = Path.Combine(currentDir, "SmartSchool_Portable.zip");
 
-                if (File.Exists(embeddedArchive))
+                if (File.Exists(archivePath))
                 {
-                    using (var archive = ZipFile.OpenRead(embeddedArchive))
+                    using (var archive = ZipFile.OpenRead(archivePath))
                     {
                         ExtractArchiveEntries(archive, targetDir);
                     }

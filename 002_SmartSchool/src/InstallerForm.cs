@@ -497,10 +497,10 @@ namespace SmartSchool
 
             if (archiveStream != null)
             {
-                // Disposing the archive and the outer stream releases the resource stream after
+                // Disposing the archive and archiveStream releases the resource stream after
                 // extraction.
-                using (var outerStream = archiveStream)
-                using (var archive = new ZipArchive(outerStream, ZipArchiveMode.Read))
+                using (archiveStream)
+                using (var archive = new ZipArchive(archiveStream, ZipArchiveMode.Read))
                 {
                     ExtractArchiveEntries(archive, targetDir);
                 }
@@ -560,12 +560,12 @@ namespace SmartSchool
                 }
             }
 
-            string checkExe = Path.Combine(targetDir, "SmartSchool.exe");
+            string exePath = Path.Combine(targetDir, "SmartSchool.exe");
             string checkServer = Path.Combine(targetDir, "server.js");
             // Both the executable and server.js must exist before shortcuts and the uninstall
             // entry point at them. A payload without them shows up here as an exception with the
             // target folder in its message.
-            if (!(File.Exists(checkExe) && File.Exists(checkServer)))
+            if (!(File.Exists(exePath) && File.Exists(checkServer)))
             {
                 throw new Exception(
                     "لم تُستخرج ملفات البرنامج بشكل صحيح في:\n" + targetDir +
@@ -578,7 +578,6 @@ namespace SmartSchool
                 lblStatus.Text = "جاري إنشاء الاختصارات وتسجيل البرنامج في النظام...";
             }));
 
-            string exePath = Path.Combine(targetDir, "SmartSchool.exe");
             string uninstallExe = Path.Combine(targetDir, "Uninstall.exe");
 
             // Shortcuts follow the checkbox states and point at the executable in the folder

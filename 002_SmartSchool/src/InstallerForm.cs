@@ -561,11 +561,11 @@ namespace SmartSchool
             }
 
             string exePath = Path.Combine(targetDir, "SmartSchool.exe");
-            string checkServer = Path.Combine(targetDir, "server.js");
+            string serverPath = Path.Combine(targetDir, "server.js");
             // Both the executable and server.js must exist before shortcuts and the uninstall
             // entry point at them. A payload without them shows up here as an exception with the
             // target folder in its message.
-            if (!(File.Exists(exePath) && File.Exists(checkServer)))
+            if (!(File.Exists(exePath) && File.Exists(serverPath)))
             {
                 throw new Exception(
                     "لم تُستخرج ملفات البرنامج بشكل صحيح في:\n" + targetDir +
